@@ -321,6 +321,14 @@ namespace Neurotec.Licensing
 		}
 
 
+		public NPropertyBag Parameters
+		{
+			get
+			{
+				return new NPropertyBag(this);
+			}
+		}
+
 		public uint Id
 		{
 			get

@@ -23,7 +23,7 @@ namespace Neurotec.ActivationWizard.Licensing
 				// Keeps only id and type pairs the license manager supports, with no delivery type
 				// and the flag set to false.
 				_productIds = productIds.Select(
-					x => new {x, productType = (ProductType)x.licenseType}).Where(a => NLicenseManager.IsLicenseTypeSupported(a.x.productId, a.x.licenseType)).Select(a => ProductId.CreateNew(a.x.productId, a.productType, DeliveryType.None, false)).
+					x => new {x, productType = (ProductType)x.licenseType}).Where(a => NLicenseManager.IsLicenseTypeSupported(a.x.productId, a.x.licenseType)).Select(a => ProductId.CreateNew(a.x.productId, a.productType, OSType.NotSpecified, DeliveryType.None, false)).
 					ToArray();
 			}
 			return _productIds;
@@ -35,7 +35,7 @@ namespace Neurotec.ActivationWizard.Licensing
 			// lookups.
 			var info = productId as ProductInfo;
 			if (info != null) return info;
-			NLicenseType type = productId.Type;
+			NLicenseType type = (NLicenseType)productId.Type;
 			return new ProductInfo(productId, NLicenseManager.GetShortProductName(productId.Id, type),
 								   NLicenseManager.GetLongProductName(productId.Id, type));
 		}
@@ -47,7 +47,7 @@ namespace Neurotec.ActivationWizard.Licensing
 
 		public ProductId GetProductId(uint productId, ProductType productType)
 		{
-			return ProductId.CreateNew(productId, productType, DeliveryType.None, false);
+			return ProductId.CreateNew(productId, productType, OSType.NotSpecified, DeliveryType.None, false);
 		}
 
 		public ProductInfo GetProductInfo(string productName)

@@ -16,12 +16,23 @@ namespace Neurotec.ActivationWizard.Misc
 		{
 		}
 
-		public Product(string name, string[] components)
+		public Product(string name, params string[] components)
 		{
 			Name = name;
 			Components = components;
 			// Starts empty, so callers can add to it right away.
 			Licenses = new List<NLicenseProductInfoEx>();
+		}
+	}
+
+	/// <summary>
+	/// Product entries of each kit, keyed by kit name.
+	/// </summary>
+	public class ProductCollection : Dictionary<string, Product[]>
+	{
+		public new void Add(string name, params Product[] products)
+		{
+			base.Add(name, products);
 		}
 	}
 }

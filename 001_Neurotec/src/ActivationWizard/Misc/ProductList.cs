@@ -21,7 +21,7 @@ namespace Neurotec.ActivationWizard.Misc
 		/// Keyed by product name. Dictionary.Add throws on a repeated key, so each product name
 		/// below may be added only once.
 		/// </summary>
-		private readonly Dictionary<string, Product[]> _products = new Dictionary<string, Product[]>();
+		private readonly ProductCollection _products = new ProductCollection();
 		private readonly ProductDescriptionCollection _descriptions = new ProductDescriptionCollection();
 
 		/// <summary>

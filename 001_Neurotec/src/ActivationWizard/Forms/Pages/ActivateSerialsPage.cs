@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Neurotec.ActivationWizard.Controls.WizardBase;
 using Neurotec.ActivationWizard.Properties;
+using Neurotec.Licensing.Domain.Entities;
 using Neurotec.Licensing.Domain.Entities.Licensing;
 using Neurotec.Licensing.Domain.Misc;
 using Neurotec.Licensing.Domain.Services;
@@ -47,7 +48,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 
 			public HardwareId HardwareId { get; set; }
 
-			public License License { get; set; }
+			public Neurotec.Licensing.Domain.Entities.Licensing.License License { get; set; }
 
 			public string Status { get; set; }
 

@@ -7,6 +7,7 @@ using System.Linq;
 using System.ServiceModel;
 using System.Windows.Forms;
 using Neurotec.ActivationWizard.Controls.WizardBase;
+using Neurotec.Licensing.Domain.Entities;
 using Neurotec.Licensing.Domain.Entities.Licensing;
 using Neurotec.Licensing.Domain.Misc;
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using Neurotec.Licensing.Domain.Entities.Licensing;
 
 namespace Neurotec.Licensing.Domain.Entities;
 

@@ -22,7 +22,7 @@ namespace Neurotec.Licensing.Domain.Service
 		public override string Save()
 		{
 			StringBuilder buffer = new StringBuilder();
-			buffer.AppendFormat("{0} = {1}", PgdLicensingMode, System.Enum.GetName(typeof(Mode), LicensingMode)).AppendLine();
+			buffer.AppendFormat("{0} = {1}", PgdLicensingMode, System.Enum.GetName(typeof(Mode), LicensingMode.Value)).AppendLine();
 			buffer.AppendLine("Trial = false");
 			if (Licenses != null)
 			{

@@ -20,7 +20,7 @@ namespace Neurotec.Licensing.Domain.Service
 			StringBuilder buffer = new StringBuilder();
 
 			// The key is the literal "Mode" here, where the other modes use PgdLicensingMode.
-			buffer.AppendLine("Mode = " + System.Enum.GetName(typeof(Mode), LicensingMode));
+			buffer.AppendLine("Mode = " + System.Enum.GetName(typeof(Mode), LicensingMode.Value));
 			buffer.AppendLine("Trial = false");
 
 			if (Licenses != null)

@@ -91,7 +91,7 @@ namespace Neurotec.Licensing.Domain.Services
                 // are kept. For example, 3 ids and 4 types make 12 checks.
                 _productIds = productIds.SelectMany(productId => licenseTypes, (productId, licenseType) => new { productId, licenseType })
                     .Where(a => IsLicenseTypeSypported(a.productId, a.licenseType))
-                    .Select(a => ProductId.CreateNew(a.productId, a.licenseType, OSType.NotSpecified, GetDeliveryType(a.productId, a.licenseType), IsObsolete(a.productId))).ToArray();
+                    .Select(a => ProductId.CreateNew(a.productId, (ProductType)a.licenseType, OSType.NotSpecified, GetDeliveryType(a.productId, (ProductType)a.licenseType), IsObsolete(a.productId))).ToArray();
             }
 
             return _productIds;
@@ -110,7 +110,7 @@ namespace Neurotec.Licensing.Domain.Services
 
         public ProductInfo GetProductInfo(ProductId productId)
         {
-            var licenseType = productId.Type;
+            var licenseType = (NLicenseType)productId.Type;
             return new ProductInfo(productId, GetShortProductName(productId.Id, licenseType), GetLongProductName(productId.Id, licenseType));
         }
 

@@ -447,8 +447,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			else
 			{
 				var index = currentAppLocation.IndexOf("Bin");
-				// Throws when the path has no "Bin". OnWizardFinish catches this and cancels.
-				start = currentAppLocation.Substring(0, index);
+				start = index != -1 ? currentAppLocation.Substring(0, index) : Utilities.GetCurrentApplicationLocation();
 				var path = Path.Combine(start, "Lib");
 				if (Directory.Exists(path))
 				{

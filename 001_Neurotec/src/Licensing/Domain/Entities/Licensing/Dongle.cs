@@ -125,7 +125,7 @@ public partial class Dongle : global::System.IDisposable
         foreach (NLicenseProductInfo p in _dongle.GetLicenses())
         {
             OSType os = ProductId.LicOSToOSType(p.GetProperty<int>("LicensingOS"));
-            ProductId productId = Services.LicService.Instance.GetProductId(p.Id, p.LicenseType, os);
+            ProductId productId = Services.LicService.Instance.GetProductId(p.Id, (ProductType)p.LicenseType, os);
             // An unknown product aborts the whole load instead of skipping that license.
             if (productId == null)
             {

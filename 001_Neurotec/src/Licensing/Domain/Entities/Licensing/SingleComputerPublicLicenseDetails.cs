@@ -177,7 +177,7 @@ namespace Neurotec.Licensing.Domain.Entities.Licensing
             {
                 idGenName = "id_gen";
             }
-            return Path.Combine(Misc.Utilities.GetCurrentApplicationLocation(), idGenName);
+            return System.IO.Path.Combine(Misc.Utilities.GetCurrentApplicationLocation(), idGenName);
         }
     }
 }

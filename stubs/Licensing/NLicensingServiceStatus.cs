@@ -1,0 +1,10 @@
+// Stand-in for the licensing SDK: the states the licensing service's installer reports.
+namespace Neurotec.Licensing
+{
+	public enum NLicensingServiceStatus
+	{
+		NotInstalled,
+		Stopped,
+		Running
+	}
+}
