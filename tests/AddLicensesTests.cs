@@ -111,6 +111,8 @@ public class AddLicensesTests : IDisposable
 
 		using (var wizard = new AddLicensesWizardForm(new PublicLicenseDetails[0]))
 		{
+			// A licence among the new ones is left out of the activation.
+			wizard.Data.NewLicenses.Add(PublicLicenseDetails.Load(WriteFile("added.lic", LicenseText)));
 			wizard.Data.NewLicenses.Add(serial);
 			ShowWizard(wizard);
 			// The add page offers Next once a serial is among the new licences.

@@ -53,7 +53,7 @@ public class ConfigureTests : IDisposable
 			Click(form, "buttonFinish");
 			Assert.NotEqual(DialogResult.OK, form.DialogResult);
 
-			Find<ComboBox>(form, "cbNicAddress").Text = "192.168.10.5";
+			Find<ComboBox>(form, "cbNicAddress").Text = "127.0.0.1";
 			Find<TextBox>(form, "tbNicPort").Text = "5001";
 			Click(form, "buttonFinish");
 			Assert.Equal(DialogResult.OK, form.DialogResult);
@@ -62,7 +62,7 @@ public class ConfigureTests : IDisposable
 			governor.Configuration = form.Data.CurrentConfig;
 			governor.Start();
 
-			Assert.Equal(new[] { "Mode = Gateway", "Trial = false", "Address = 192.168.10.5", "Port = 5001" },
+			Assert.Equal(new[] { "Mode = Gateway", "Trial = false", "Address = 127.0.0.1", "Port = 5001" },
 				File.ReadAllLines(Path.Combine(_dir, ProtectionGovernor.PgdConfName)));
 			Assert.Equal(NLicensingServiceStatus.Running, governor.GetStatus());
 		}

@@ -313,9 +313,9 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 				return;
 			}
 			_activationResults.Clear();
-			// Every entry in _licenses must be a SerialNumber; Cast throws for any other type,
-			// unlike the OfType filter in the Licenses setter.
-			foreach (var result in _licenses.Cast<SerialNumber>().Select(publicLicenseDetailse => new ActivationResult { Serial = publicLicenseDetailse }))
+			// Only the serials are activated; other licences in _licenses are skipped, as in the
+			// Licenses setter.
+			foreach (var result in _licenses.OfType<SerialNumber>().Select(publicLicenseDetailse => new ActivationResult { Serial = publicLicenseDetailse }))
 			{
 				// Returning here skips the Clear below, so _licenses stays longer than
 				// _activationResults; OnWizardFinish uses that count difference to detect an

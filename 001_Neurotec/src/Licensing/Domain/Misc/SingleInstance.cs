@@ -46,7 +46,7 @@ namespace Neurotec.Licensing.Domain.Misc
 				var path = Utilities.GetCurrentApplicationFilePath();
 				return File.ReadLines(string.Format("/proc/{0}/maps", process.Id)).Any(x => x.EndsWith(" " + path));
 			}
-			catch (IOException)
+			catch (Exception)
 			{
 				// The process has ended or its map cannot be read.
 				return false;

@@ -26,6 +26,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			gbProxySetup.Visible = rbProxyEnabled.Checked;
 			gbNICSetup.Visible = IsNICSetupAvailable();
 
+			cbNicAddress.Items.Clear();
 			if (Wizard.Data.ConfigurationMode == ConfigureWizardForm.WizardData.ConfigMode.ShareDongle ||
 				Wizard.Data.ConfigurationMode == ConfigureWizardForm.WizardData.ConfigMode.ShareTrialInternet)
 			{
