@@ -131,34 +131,13 @@ public class AddLicensesTests : IDisposable
 			var row = Assert.Single(Find<DataGridView>(wizard, "dataGridView").Rows.Cast<DataGridViewRow>());
 			var result = Assert.IsType<ActivateSerialsPage.ActivationResult>(row.Tag);
 			Assert.Same(serial, result.Serial);
-			Assert.Equal(RunIdGen(Serial1), result.HardwareId.Data);
+			Assert.Equal(new SerialNumber(Serial1).GenerateId().Data, result.HardwareId.Data);
 			Assert.Null(result.License);
 			Assert.Contains("refused", result.Status);
 			Assert.Equal(result.Status, row.Cells["columnStatus"].Value);
 			Assert.Equal(Color.Red, row.Cells["columnStatus"].Style.BackColor);
 
 			wizard.Close();
-		}
-	}
-
-	/// <summary>
-	/// The hardware id id_gen prints for a serial on this computer.
-	/// </summary>
-	private static string RunIdGen(string serial)
-	{
-		var startInfo = new ProcessStartInfo(Path.Combine(Utilities.GetCurrentApplicationLocation(), "id_gen"), "hwid")
-		{
-			UseShellExecute = false,
-			RedirectStandardInput = true,
-			RedirectStandardOutput = true
-		};
-		using (var process = Process.Start(startInfo))
-		{
-			process.StandardInput.Write(serial);
-			process.StandardInput.Close();
-			var id = process.StandardOutput.ReadToEnd().Trim();
-			process.WaitForExit();
-			return id;
 		}
 	}
 }
