@@ -14,26 +14,12 @@ using Neurotec.Licensing.Domain.Entities.Licensing;
 using Neurotec.Licensing.Domain.Misc;
 using Xunit;
 
-public class AddLicensesTests : IDisposable
+public class AddLicensesTests : TempFolderTests
 {
 	// A licence file with a header, as SingleComputerPublicLicenseDetails.Save writes it, and made-up data.
 	private const string LicenseText = "# License 102 SingleComputerLicense NotSpecified 12 34\n0A1B2C3D4E5F\n";
 	private const string Serial1 = "0123-4567-89AB-CDEF-0123-4567-89AB-CDEF";
 	private const string Serial2 = "FEDC-BA98-7654-3210-FEDC-BA98-7654-3210";
-
-	private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-
-	public void Dispose()
-	{
-		Directory.Delete(_dir, true);
-	}
-
-	private string WriteFile(string name, string text)
-	{
-		var path = Path.Combine(_dir, name);
-		File.WriteAllText(path, text);
-		return path;
-	}
 
 	private static T Find<T>(Control parent, string name) where T : Control
 	{

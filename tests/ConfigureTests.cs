@@ -13,9 +13,8 @@ using Xunit;
 /// <summary>
 /// The configure wizard driven through its buttons, and what its result does to the licensing service.
 /// </summary>
-public class ConfigureTests : IDisposable
+public class ConfigureTests : TempFolderTests
 {
-	private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 	// The trial page writes beside the program, and ProjectSettings keeps its file there too.
 	private readonly string _library = Path.Combine(Utilities.GetCurrentApplicationLocation(), "libNLicensing.so");
 	private readonly string _settings = Path.Combine(Utilities.GetCurrentApplicationLocation(), Utilities.GetCurrentApplicationName() + ".Settings.xml");
@@ -27,15 +26,14 @@ public class ConfigureTests : IDisposable
 		_oldSettings = File.Exists(_settings) ? File.ReadAllText(_settings) : null;
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		Environment.SetEnvironmentVariable("NLICENSING_SERVICE_STATE", null);
-		Directory.Delete(_dir, true);
 		File.Delete(_library);
 		File.Delete(Path.ChangeExtension(_library, ".cfg"));
 		ProjectSettings.Instance.Products = _oldProducts;
 		if (_oldSettings == null) File.Delete(_settings);
 		else File.WriteAllText(_settings, _oldSettings);
+		base.Dispose();
 	}
 
 	[Fact]

@@ -6,16 +6,8 @@ using Neurotec.Licensing.Domain.Entities.Licensing;
 using Neurotec.Licensing.Domain.Service;
 using Xunit;
 
-public class DeactivationDiagnosticsTests : IDisposable
+public class DeactivationDiagnosticsTests : TempFolderTests
 {
-	private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("NLICENSING_SERVICE_STATE", null);
-		Directory.Delete(_dir, true);
-	}
-
 	[Fact]
 	public void RefusedDeactivationSavesIdBesideLicence()
 	{

@@ -7,22 +7,8 @@ using Neurotec.Licensing.Domain.Service;
 using Neurotec.Licensing.Domain.Services;
 using Xunit;
 
-public class LicensingRulesTests : IDisposable
+public class LicensingRulesTests : TempFolderTests
 {
-	private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-
-	public void Dispose()
-	{
-		Directory.Delete(_dir, true);
-	}
-
-	private string WriteFile(string name, string text)
-	{
-		var path = Path.Combine(_dir, name);
-		File.WriteAllText(path, text);
-		return path;
-	}
-
 	#region pgd.conf
 
 	[Fact]

@@ -11,9 +11,8 @@ using Xunit;
 /// The main window as Program builds it, over a licence file in the application folder, a dongle
 /// file and a service state file of its own.
 /// </summary>
-public class MainFormTests : IDisposable
+public class MainFormTests : TempFolderTests
 {
-	private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 	private readonly string _licensePath = Path.Combine(Utilities.GetCurrentApplicationLocation(), "MainFormTests.lic");
 	private readonly string _confPath = Path.Combine(Utilities.GetCurrentApplicationLocation(), ProtectionGovernor.PgdConfName);
 
@@ -22,13 +21,11 @@ public class MainFormTests : IDisposable
 		Environment.SetEnvironmentVariable("NLICENSING_SERVICE_STATE", Path.Combine(_dir, "service.state"));
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		Environment.SetEnvironmentVariable("NLICENSING_SERVICE_STATE", null);
-		Environment.SetEnvironmentVariable("NLICENSE_DONGLES", null);
 		File.Delete(_licensePath);
 		File.Delete(_confPath);
-		Directory.Delete(_dir, true);
+		base.Dispose();
 	}
 
 	[Fact]

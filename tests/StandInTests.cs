@@ -9,16 +9,8 @@ using Xunit;
 /// <summary>
 /// The program's licensing classes running through part 2's wrapper into the stand-ins in stubs/.
 /// </summary>
-public class StandInTests : IDisposable
+public class StandInTests : TempFolderTests
 {
-	private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("NLICENSE_DONGLES", null);
-		Directory.Delete(_dir, true);
-	}
-
 	[Fact]
 	public void LicServiceListsCatalogueProducts()
 	{
