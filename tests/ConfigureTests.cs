@@ -79,6 +79,16 @@ public class ConfigureTests : TempFolderTests
 	}
 
 	[Fact]
+	public void TrialWithServiceSavesKitsOnServerPageFinish()
+	{
+		File.WriteAllText(_library, string.Empty);
+		var kit = FinishTrial(true);
+
+		Assert.Equal(new[] { kit }, ProjectSettings.Instance.Products);
+		Assert.Contains("Biometrics.FingerMatching = FingerMatcher, FingerFastMatcher", File.ReadAllLines(Path.ChangeExtension(_library, ".cfg")));
+	}
+
+	[Fact]
 	public void TrialProductsAreReadBackByNewSettings()
 	{
 		File.WriteAllText(_library, string.Empty);
@@ -88,25 +98,31 @@ public class ConfigureTests : TempFolderTests
 	}
 
 	/// <summary>
-	/// Turns the trial on with the service off, checks the first kit of the first product group on the
-	/// trial page and finishes; returns the kit's title.
+	/// Turns the trial on, with the service on or off, checks the first kit of the first product group
+	/// on the trial page and finishes, with the service on from the server page; returns the kit's title.
 	/// </summary>
-	private static string FinishTrial()
+	private static string FinishTrial(bool service = false)
 	{
 		using (var form = Open(new ProtectionGovernorConfig()))
 		{
 			Find<RadioButton>(form, "rbTrialEnabled").Checked = true;
+			if (service)
+			{
+				Find<RadioButton>(form, "rbLicServerEnabled").Checked = true;
+				Find<RadioButton>(form, "rbTrial").Checked = true;
+			}
 			Click(form, "buttonNext");
 
 			var products = Find<ListView>(form, "lvProducts");
 			products.Items[0].Selected = true;
 			var kit = Find<ListView>(form, "lvSubItems").Items[0];
 			kit.Checked = true;
+			if (service) Click(form, "buttonNext");
 			Click(form, "buttonFinish");
 
 			Assert.Equal(DialogResult.OK, form.DialogResult);
 			Assert.True(form.Data.CurrentConfig.TrialEnabled.Value);
-			Assert.Equal(ProtectionGovernorConfig.Mode.NoPg, form.Data.CurrentConfig.LicensingMode.Value);
+			Assert.Equal(service ? ProtectionGovernorConfig.Mode.Single : ProtectionGovernorConfig.Mode.NoPg, form.Data.CurrentConfig.LicensingMode.Value);
 			return ((ProductDescription)kit.Tag).Title;
 		}
 	}

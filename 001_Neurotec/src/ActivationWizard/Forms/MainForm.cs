@@ -141,7 +141,7 @@ namespace Neurotec.ActivationWizard.Forms
 			if (company != null)
 			{
 				AddItem(groupFiles, FormatProduct(company.Product), 1, company.Path,
-					string.Format(Resources.MainForm_GetViewItem_CompanyFileLicense, company.CompanyName, company.ReferenceId));
+					string.Format(Resources.MainForm_GetViewItem_CompanyFileLicense, company.CompanyName, company.LicensedFrom));
 				return;
 			}
 

@@ -59,6 +59,13 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			bool noErrors;
 			ProtectionGovernorConfig server = GetFromValues(out noErrors);
 
+			// With the trial on, the products stored by the trial page are saved here, as that
+			// page's own Finish saves them. A failure cancels Finish.
+			if (noErrors && Wizard.Data.TrialEnabled)
+			{
+				noErrors = ConfigureTrialPage.SaveTrialProducts(Wizard.Data.TrialProducts);
+			}
+
 			if (noErrors)
 			{
 				Wizard.Data.CurrentConfig = server;

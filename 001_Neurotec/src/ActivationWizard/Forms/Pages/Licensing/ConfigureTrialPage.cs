@@ -76,13 +76,8 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			
 			// Any failure while writing the files or saving settings cancels Finish and leaves the
 			// page open.
-			try
+			if (SaveTrialProducts(trialProducts))
 			{
-				SaveConfigFile(trialProducts);
-
-				ProjectSettings.Instance.Products = trialProducts.ToArray();
-				ProjectSettings.Instance.Save();
-							
 				bool noErrors;
 				var protectionGovernor = GetFromValues(out noErrors);
 				if (noErrors)
@@ -95,10 +90,8 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 					e.Cancel = true;
 				}
 			}
-			catch (Exception exc)
+			else
 			{
-				Utilities.WriteToLog(string.Format(Resources.ConfigureTrialProxyPage_Failed_to_save_cfg, exc.Message));
-				Utilities.ShowError(string.Format(Resources.ConfigureTrialProxyPage_Failed_to_save_cfg, exc.Message));
 				e.Cancel = true;
 			}
 
@@ -422,7 +415,30 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			}
 		}
 
-		private void SaveConfigFile(List<string> trialProducts)
+		/// <summary>
+		/// Writes the .cfg files for the trial products and remembers them in the project settings.
+		/// Used by this page's Finish, and by the server page's Finish when the trial goes on with the
+		/// licensing service. A failure is logged and shown, and false is returned.
+		/// </summary>
+		internal static bool SaveTrialProducts(List<string> trialProducts)
+		{
+			try
+			{
+				SaveConfigFile(trialProducts);
+
+				ProjectSettings.Instance.Products = trialProducts.ToArray();
+				ProjectSettings.Instance.Save();
+				return true;
+			}
+			catch (Exception exc)
+			{
+				Utilities.WriteToLog(string.Format(Resources.ConfigureTrialProxyPage_Failed_to_save_cfg, exc.Message));
+				Utilities.ShowError(string.Format(Resources.ConfigureTrialProxyPage_Failed_to_save_cfg, exc.Message));
+				return false;
+			}
+		}
+
+		private static void SaveConfigFile(List<string> trialProducts)
 		{
 			var isWin = Environment.OSVersion.Platform != PlatformID.MacOSX && Environment.OSVersion.Platform != PlatformID.Unix;
 			var nLicensingPrefix = isWin ? "NLicensing.dll" : "libNLicensing.so";
@@ -480,7 +496,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 
 		}
 
-		private void WriteCfgFile(string fileName, IEnumerable<Product> products)
+		private static void WriteCfgFile(string fileName, IEnumerable<Product> products)
 		{
 			// The file is overwritten, not appended to. Characters outside ASCII are written as
 			// '?'.
