@@ -43,7 +43,8 @@ public class AddLicensesTests : TempFolderTests
 	public void AddedFilesFillWizardDataAndFinishSavesLicence()
 	{
 		var lic = WriteFile("added.lic", LicenseText);
-		var sn = WriteFile("serials.sn", Serial1 + "\n" + Serial2 + "\n");
+		// A serial listed twice is added once.
+		var sn = WriteFile("serials.sn", Serial1 + "\n" + Serial2 + "\n" + Serial1 + "\n");
 		var copy = WriteFile("copy.lic", LicenseText);
 		string saved = null;
 
@@ -106,13 +107,17 @@ public class AddLicensesTests : TempFolderTests
 			Find<Button>(wizard, "buttonNext").PerformClick();
 
 			var activate = Find<Button>(wizard, "buttonActivate");
-			activate.PerformClick();
-			var watch = Stopwatch.StartNew();
-			while (!activate.Enabled && watch.Elapsed < TimeSpan.FromMinutes(1))
+			Action pressActivate = () =>
 			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
+				activate.PerformClick();
+				var watch = Stopwatch.StartNew();
+				while (!activate.Enabled && watch.Elapsed < TimeSpan.FromMinutes(1))
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			};
+			pressActivate();
 
 			var row = Assert.Single(Find<DataGridView>(wizard, "dataGridView").Rows.Cast<DataGridViewRow>());
 			var result = Assert.IsType<ActivateSerialsPage.ActivationResult>(row.Tag);
@@ -122,6 +127,12 @@ public class AddLicensesTests : TempFolderTests
 			Assert.Contains("refused", result.Status);
 			Assert.Equal(result.Status, row.Cells["columnStatus"].Value);
 			Assert.Equal(Color.Red, row.Cells["columnStatus"].Style.BackColor);
+
+			// A second press tries the refused serial again under the same result.
+			row.Cells["columnStatus"].Value = null;
+			pressActivate();
+			Assert.Same(result, row.Tag);
+			Assert.Equal(result.Status, row.Cells["columnStatus"].Value);
 
 			wizard.Close();
 		}

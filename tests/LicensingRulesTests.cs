@@ -62,6 +62,7 @@ public class LicensingRulesTests : TempFolderTests
 		var license = new License(product, "0A1B2C3D") { SequenceNumber = 12, DistributorId = 34 };
 		var path = Path.Combine(_dir, "single.lic");
 		license.Save(path);
+		Assert.Equal(path, license.Path);
 
 		var loaded = Assert.IsType<License>(PublicLicenseDetails.Load(path));
 		Assert.Equal(product.Id, loaded.Product.Id);
@@ -89,6 +90,7 @@ public class LicensingRulesTests : TempFolderTests
 		var loaded = Assert.IsType<InternetBasedLicense>(PublicLicenseDetails.Load(path));
 		Assert.Equal(2, loaded.Products.Length);
 		Assert.All(loaded.Products, x => Assert.Equal(1, x.Quantity));
+		Assert.IsType<InternetBasedLicense>(PublicLicenseDetails.FromData(File.ReadAllText(path)));
 	}
 
 	[Fact]

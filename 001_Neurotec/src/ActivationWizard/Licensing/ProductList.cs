@@ -715,10 +715,10 @@ namespace Neurotec.ActivationWizard.Licensing
                     Product component = components.Find(x => x.Name == temp.Name);
                     if(component == null)
                     {
-                        // The first occurrence of a name is kept as the object returned by
-                        // GetComponents(string). Later occurrences are folded into it, so it is
-                        // the object that collects the merged data.
-                        components.Add(productComponent);
+                        // The first occurrence of a name is kept as a copy of the object returned
+                        // by GetComponents(string), which may be the catalogue's own. Later
+                        // occurrences are folded into the copy, so it collects the merged data.
+                        components.Add(new Product(productComponent.Name, productComponent.Components) { Licenses = new List<ProductInfo>(productComponent.Licenses) });
                     }
                     else
                     {

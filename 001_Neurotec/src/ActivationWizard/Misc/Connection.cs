@@ -76,6 +76,7 @@ namespace Neurotec.ActivationWizard.Misc
 				switch (ex.Status)
 				{
 					case WebExceptionStatus.ConnectFailure:
+					case WebExceptionStatus.NameResolutionFailure:
 					case WebExceptionStatus.RequestCanceled:
 					case WebExceptionStatus.ConnectionClosed:
 						throw new InternetNotAvailableException("Requested host is not available");

@@ -323,11 +323,12 @@ namespace Neurotec.ActivationWizard.Misc
 				is64Bits = dwarfFile.Is64Bit();
 				return exportedNames2;
 			}
-			PeFile peFile = new PeFile(path);
-			string[] exportedNames3 = peFile.GetExportedNames();
-			is64Bits = peFile.IsPe32Plus();
-			peFile.Dispose();
-			return exportedNames3;
+			using (PeFile peFile = new PeFile(path))
+			{
+				string[] exportedNames3 = peFile.GetExportedNames();
+				is64Bits = peFile.IsPe32Plus();
+				return exportedNames3;
+			}
 		}
 		/// <summary>
 		/// For PE files, a PE32+ header always means x64; a PE32 .NET assembly whose metadata
@@ -353,10 +354,12 @@ namespace Neurotec.ActivationWizard.Misc
 					}
 					return DllPlatform.x86;
 				}
-				PeFile peFile = new PeFile(fileName);
-				if (peFile.IsPe32Plus())
+				using (PeFile peFile = new PeFile(fileName))
 				{
-					return DllPlatform.x64;
+					if (peFile.IsPe32Plus())
+					{
+						return DllPlatform.x64;
+					}
 				}
 				if (DllOperations.IsDotNetAssembly(fileName) && DllOperations.IsAnyCpuLibrary(fileName))
 				{
@@ -455,7 +458,7 @@ namespace Neurotec.ActivationWizard.Misc
 					if (Platform.IsMacOsX)
 					{
 						byte[] machMagic = binaryReader.ReadBytes(4);
-						if ((machMagic[0] == 202 && machMagic[1] == 254 && machMagic[2] == 186 && machMagic[3] == 190) || (machMagic[0] == 206 && machMagic[1] == 250 && machMagic[2] == 237 && machMagic[3] == 254))
+						if ((machMagic[0] == 202 && machMagic[1] == 254 && machMagic[2] == 186 && machMagic[3] == 190) || (machMagic[0] == 206 && machMagic[1] == 250 && machMagic[2] == 237 && machMagic[3] == 254) || (machMagic[0] == 207 && machMagic[1] == 250 && machMagic[2] == 237 && machMagic[3] == 254))
 						{
 							return true;
 						}
@@ -524,9 +527,10 @@ namespace Neurotec.ActivationWizard.Misc
 			}
 			catch (Exception ex)
 			{
+				// The version info that failed is not read again; a missing file gets the default
+				// creation time.
 				return new SimpleLibraryInfo
 				{
-					VersionInfo = FileVersionInfo.GetVersionInfo(path),
 					CreationTime = File.GetCreationTime(path),
 					Path = path,
 					Type = type,

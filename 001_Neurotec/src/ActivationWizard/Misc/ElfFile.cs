@@ -14,7 +14,7 @@ namespace Neurotec.ActivationWizard.Misc
         public ElfFile(String path)
         {
             ContainsDebugSymbols = false;
-            var process = new Process()
+            using (var process = new Process()
                               {
                                   StartInfo =
                                       {
@@ -24,10 +24,12 @@ namespace Neurotec.ActivationWizard.Misc
                                           RedirectStandardOutput = true,
                                           CreateNoWindow = true
                                       }
-                              };
-            process.Start();
-            _readelfOutput = process.StandardOutput.ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
-            process.WaitForExit();
+                              })
+            {
+                process.Start();
+                _readelfOutput = process.StandardOutput.ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+                process.WaitForExit();
+            }
 
             // A single line starting with "Error" means readelf rejected the file.
             if ((_readelfOutput.Length <= 1) && _readelfOutput[0].StartsWith("Error"))

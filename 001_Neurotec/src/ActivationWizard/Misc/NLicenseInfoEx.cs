@@ -37,6 +37,7 @@ namespace Neurotec.ActivationWizard.Misc
 			SequenceNumber = sequenceNumber;
 			Licenses = licenses;
 			Data = license;
+			_validationNeeded = status == NLicenseInfoStatus.NeedsValidation;
 			// Only raw text is checked and normalised here. Instances built from an NLicenseInfo
 			// alone keep Data null.
 			if (license != null)
@@ -120,7 +121,7 @@ namespace Neurotec.ActivationWizard.Misc
 
 			if (type == NLicenseInfoType.SerialNumber || type == NLicenseInfoType.ParametricSerialNumber)
 			{
-				if (IsSerial(StripWhitespace(StripComments(data))))
+				if (type == NLicenseInfoType.SerialNumber ? IsSerial(StripWhitespace(StripComments(data))) : IsParametricSerial(StripWhitespace(StripComments(data))))
 				{
 					// A serial is always marked OfflineGenerated, whatever sourceType was passed.
 					return new NLicenseInfoEx(
@@ -293,7 +294,7 @@ namespace Neurotec.ActivationWizard.Misc
 				{
 					throw new ApplicationException("Specified serial number length is invalid or serial number contains invalid symbols");
 				}
-				Data = StripWhitespace(StripComments(CleanSerialNumber(Data)));
+				Data = CleanSerialNumber(StripWhitespace(StripComments(Data)));
 			}
 			else if (Type == NLicenseInfoType.ParametricSerialNumber)
 			{
@@ -301,7 +302,7 @@ namespace Neurotec.ActivationWizard.Misc
 				{
 					throw new ApplicationException("Specified serial number length is invalid or serial number contains invalid symbols");
 				}
-				Data = StripWhitespace(StripComments(CleanSerialNumber(Data)));
+				Data = CleanSerialNumber(StripWhitespace(StripComments(Data)));
 			}
 			else if (Type != NLicenseInfoType.Undefined)
 			{

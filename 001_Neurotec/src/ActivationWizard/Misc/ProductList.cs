@@ -1464,8 +1464,8 @@ namespace Neurotec.ActivationWizard.Misc
 				if (oldComponent != null)
 					components.Remove(oldComponent);
 
-				// This adds the catalogue instance itself, not a copy. Callers that change it, as
-				// GetComponents(string[]) does, change the shared catalogue.
+				// This adds the catalogue instance itself, not a copy. A caller that changes it
+				// changes the shared catalogue; GetComponents(string[]) merges into copies.
 				components.Add(component);
 			}
 
@@ -1522,21 +1522,20 @@ namespace Neurotec.ActivationWizard.Misc
 					// This is a per-iteration copy captured by the Find lambda.
 					var tempComponent = product1;
 
-					// Merging is done by entry name. The first product that has a name adds that
-					// instance. Each later product with the same name adds its component names and
-					// licenses onto the instance already in the list.
+					// Merging is done by entry name. The first product that has a name adds a copy
+					// of that instance. Each later product with the same name adds its component
+					// names and licenses onto the copy already in the list.
 					Product found = components.Find(x => x.Name == tempComponent.Name);
 
 					if (found == null)
 					{
-						components.Add(product1);
+						components.Add(new Product(product1.Name, product1.Components) { Licenses = new List<NLicenseProductInfoEx>(product1.Licenses) });
 					}
 					else
 					{
 						// The instances returned by GetComponents(string) for a chosen product are
-						// the same objects stored in the catalogue. Writing to found.Components
-						// and found.Licenses here therefore changes the cached catalogue, and
-						// later calls see the merged values.
+						// the same objects stored in the catalogue, so only the copies are written
+						// to here.
 						List<string> newListComponent = new List<string>(found.Components);
 						newListComponent.AddRange(product1.Components);
 						found.Components = newListComponent.ToArray();

@@ -148,6 +148,8 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 			activated.ForEach(x => Wizard.Data.NewLicenses.Remove(x.Serial));
 			Wizard.Data.NewLicenses.AddRange(licenses.ToArray());
 			AddLicensesWizardForm.SaveLicFiles(licenses.ToArray());
+			// The results are handed over, so Finish or Cancel after a return does not add them again.
+			_activationResults.Clear();
 			base.OnWizardBack(e);
 		}
 
@@ -312,12 +314,12 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 			{
 				return;
 			}
-			_activationResults.Clear();
 			// Only the serials are activated; other licences in _licenses are skipped, as in the
-			// Licenses setter.
-			foreach (var result in _licenses.OfType<SerialNumber>().Select(publicLicenseDetailse => new ActivationResult { Serial = publicLicenseDetailse }))
+			// Licenses setter. Results of an earlier run are kept: a serial that got its licence
+			// then is skipped, and one that failed is tried again under its own result.
+			foreach (var result in _licenses.OfType<SerialNumber>().Select(publicLicenseDetailse => _activationResults.Find(x => x.Serial == publicLicenseDetailse) ?? new ActivationResult { Serial = publicLicenseDetailse }).Where(x => x.License == null))
 			{
-				// Returning here skips the Clear below, so _licenses stays longer than
+				// Returning here skips the RemoveAll below, so _licenses stays longer than
 				// _activationResults; OnWizardFinish uses that count difference to detect an
 				// interrupted run.
 				if (worker.CancellationPending)
@@ -344,9 +346,13 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 				backgroundWorker.ReportProgress(100, result);
 				// Results are added whether or not activation succeeded; readers on the UI thread
 				// wait for IsBusy to clear before using this list.
-				_activationResults.Add(result);
+				if (!_activationResults.Contains(result))
+				{
+					_activationResults.Add(result);
+				}
 			}
-			_licenses.Clear();
+			// The serials stay for another press of Activate.
+			_licenses.RemoveAll(x => !(x is SerialNumber));
 		}
 
 		private void WorkerProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -380,6 +386,10 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 		{
 			buttonActivate.Enabled = true;
 			EnableFinishButton(true);
+			if (e.Error != null)
+			{
+				Utilities.ShowError(e.Error.Message, e.Error);
+			}
 		}
 
 		private void DataGridViewSelectionChanged(object sender, EventArgs e)

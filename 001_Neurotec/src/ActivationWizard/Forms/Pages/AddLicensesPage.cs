@@ -306,7 +306,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 					{
 						// Example: 5 distinct entries with 3 new gives 2 duplicates and a warning.
 						var distinct = lic.Distinct(new LicComparer());
-						var toAddLicenses = lic.Where(x => !WizardData.ContainsLicense(x)).ToList();
+						var toAddLicenses = distinct.Where(x => !WizardData.ContainsLicense(x)).ToList();
 
 						WizardData.NewLicenses.AddRange(toAddLicenses);
 

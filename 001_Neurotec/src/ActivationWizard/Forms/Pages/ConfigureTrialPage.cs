@@ -182,9 +182,9 @@ namespace Neurotec.ActivationWizard.Forms.Pages
                 Utilities.WriteToLog(ex.ToString());
             }
 
-            // Reached when the location has no "Bin" or the lookup throws; this returns the
-            // top-level product items, not the sub-items of the given key.
-            return _items.Keys.ToArray();
+            // Reached when the location has no "Bin" or the filter throws; all sub-items of the
+            // given key are returned.
+            return _items[key];
         }
 
 

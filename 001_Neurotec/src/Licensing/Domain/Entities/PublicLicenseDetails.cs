@@ -147,8 +147,7 @@ public abstract partial class PublicLicenseDetails
     }
 
     /// <summary>
-    /// The fallback order differs from Load: single-computer is tried before internet-based, and
-    /// the internet-based error is the one that surfaces.
+    /// The fallback order is that of Load; the single-computer parser, which never fails, comes last.
     /// </summary>
     public static PublicLicenseDetails FromData(string data)
     {
@@ -175,12 +174,12 @@ public abstract partial class PublicLicenseDetails
 
         try
         {
-            return SingleComputerPublicLicenseDetails.FromData(data);
+            return InternetBasedLicense.FromData(data);
         }
         catch (System.Exception)
         {
         }
 
-        return InternetBasedLicense.FromData(data);
+        return SingleComputerPublicLicenseDetails.FromData(data);
     }
 }

@@ -137,7 +137,9 @@ namespace Neurotec.Licensing.Domain.ServiceHelpers
 			}
 			catch
 			{
-				// A failed Close is reported only through the return value.
+				// A failed Close leaves the channel faulted, so it is aborted to release it; the
+				// failure is reported only through the return value.
+				serviceChannel.Abort();
 				return false;
 			}
 		}

@@ -140,7 +140,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 
 			// These checks only set error markers. The event args are not read afterwards.
 			CancelEventArgs e = new CancelEventArgs();
-			IpAddressValidating(cbNicAddress.SelectedText, e);
+			IpAddressValidating(cbNicAddress, e);
 			IpAddressValidating(tbProxyAddress, e);
 			PortValidating(tbNicPort, e);
 			PortValidating(tbProxyPort, e);
@@ -167,9 +167,9 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 					noErrors = !string.IsNullOrEmpty(res.Address.Value) && res.Address.Value != ("0.0.0.0");
 				}
 
-				// A non-numeric port blocks finishing. TryParse leaves 0 in that case, and
-				// FillValues later shows 0 as 5000.
-				noErrors &= int.TryParse(tbNicPort.Text, out tempIntValue);
+				// A non-numeric port, or one outside 0 to 65535, blocks finishing. TryParse leaves 0
+				// for text, and FillValues later shows 0 as 5000.
+				noErrors &= int.TryParse(tbNicPort.Text, out tempIntValue) && tempIntValue >= 0 && tempIntValue <= ushort.MaxValue;
 				res.Port.Value = tempIntValue;
 				PortValidating(tbNicPort, e);
 			}

@@ -231,7 +231,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 				Utilities.WriteToLog(exc.ToString());
 			}
 
-			return _items.Keys.ToArray();
+			return _items[key];
 		}
 
 		private void ListSubItems(ListViewItem item)

@@ -95,13 +95,13 @@ public partial class LicenseCountPropertyDescriptor : global::System.ComponentMo
     }
 
     /// <summary>
-    /// Reported as string although the stored value is an int; SetValue casts straight to int.
+    /// The stored value is an int, so the grid converts typed text to int before SetValue casts it.
     /// </summary>
     public override global::System.Type PropertyType
     {
         get
         {
-            return typeof(string);
+            return typeof(int);
         }
     }
 

@@ -42,6 +42,7 @@ namespace Neurotec.Licensing.Domain.Entities.Licensing
         {
             // The file is always overwritten. When Product is null only the data is written, so
             // reloading it falls back to a plain License with no product.
+            Path = path;
             using (var writer = new StreamWriter(path, false))
             {
                 if (Product != null)
