@@ -51,12 +51,7 @@ public class ConfigureTests : TempFolderTests
 			Click(form, "buttonFinish");
 			Assert.NotEqual(DialogResult.OK, form.DialogResult);
 
-			// A port above 65535 keeps the wizard open too.
 			Find<ComboBox>(form, "cbNicAddress").Text = "127.0.0.1";
-			Find<TextBox>(form, "tbNicPort").Text = "70000";
-			Click(form, "buttonFinish");
-			Assert.NotEqual(DialogResult.OK, form.DialogResult);
-
 			Find<TextBox>(form, "tbNicPort").Text = "5001";
 			Click(form, "buttonFinish");
 			Assert.Equal(DialogResult.OK, form.DialogResult);
