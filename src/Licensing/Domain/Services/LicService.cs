@@ -56,8 +56,7 @@ namespace Neurotec.Licensing.Domain.Services
         {
             try
             {
-                var result = NLicenseManager.GetShortProductName(productId, type);
-                return result;
+                return NLicenseManager.GetShortProductName(productId, type);
             }
             catch (Exception ex)
             {
@@ -70,8 +69,7 @@ namespace Neurotec.Licensing.Domain.Services
         {
             try
             {
-                string result = NLicenseManager.GetLongProductName(productId, type);
-                return result;
+                return NLicenseManager.GetLongProductName(productId, type);
             }
             catch (Exception ex)
             {

@@ -29,23 +29,23 @@ public partial class Dongle : global::System.IDisposable
     /// </summary>
     public static Dongle GetSingle()
     {
-        NLicManDongle d = NLicenseManager.FindFirstDongle();
-        if (d == null)
+        NLicManDongle firstDongle = NLicenseManager.FindFirstDongle();
+        if (firstDongle == null)
         {
             return null;
         }
         else
         {
-            NLicManDongle d2 = NLicenseManager.FindNextDongle();
-            if (d2 != null)
+            NLicManDongle nextDongle = NLicenseManager.FindNextDongle();
+            if (nextDongle != null)
             {
-                d.Dispose();
-                d2.Dispose();
+                firstDongle.Dispose();
+                nextDongle.Dispose();
                 return null;
             }
             else
             {
-                return new Dongle(d);
+                return new Dongle(firstDongle);
             }
         }
     }
@@ -56,23 +56,23 @@ public partial class Dongle : global::System.IDisposable
     public static bool GetSingle(out Dongle dongle)
     {
         dongle = null;
-        NLicManDongle d = NLicenseManager.FindFirstDongle();
-        if (d == null)
+        NLicManDongle firstDongle = NLicenseManager.FindFirstDongle();
+        if (firstDongle == null)
         {
             return false;
         }
         else
         {
-            NLicManDongle d2 = NLicenseManager.FindNextDongle();
-            if (d2 != null)
+            NLicManDongle nextDongle = NLicenseManager.FindNextDongle();
+            if (nextDongle != null)
             {
-                d.Dispose();
-                d2.Dispose();
+                firstDongle.Dispose();
+                nextDongle.Dispose();
                 return false;
             }
             else
             {
-                dongle = new Dongle(d);
+                dongle = new Dongle(firstDongle);
                 return true;
             }
         }
@@ -181,9 +181,9 @@ public partial class Dongle : global::System.IDisposable
         Init();
         _licenseCountHash.Clear();
 
-        foreach (var key in _originalCount)
+        foreach (var entry in _originalCount)
         {
-            _licenseCountHash.Add(key.Key, key.Value);
+            _licenseCountHash.Add(entry.Key, entry.Value);
         }
     }
 
@@ -266,7 +266,7 @@ public partial class Dongle : global::System.IDisposable
     {
         if (_dongle != null)
         {
-            ((Neurotec.NDisposable)_dongle).Dispose();
+            _dongle.Dispose();
             _dongle = null;
         }
     }

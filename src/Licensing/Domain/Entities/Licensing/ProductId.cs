@@ -304,16 +304,16 @@ namespace Neurotec.Licensing.Domain.Entities.Licensing
 			if (other != null)
 			{
 				// Compares Id, then Type, then OS, so zero matches Equals.
-				int product = Id.CompareTo(other.Id);
-				if (product == 0)
+				int result = Id.CompareTo(other.Id);
+				if (result == 0)
 				{
-					product = Type.CompareTo(other.Type);
+					result = Type.CompareTo(other.Type);
 				}
-				if (product == 0)
+				if (result == 0)
 				{
-					product = OS.CompareTo(other.OS);
+					result = OS.CompareTo(other.OS);
 				}
-				return product;
+				return result;
 			}
 			// This is also thrown when obj is null.
 			throw new ArgumentException("object is not a ProductId");
