@@ -317,7 +317,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 			// Only the serials are activated; other licences in _licenses are skipped, as in the
 			// Licenses setter. Results of an earlier run are kept: a serial that got its licence
 			// then is skipped, and one that failed is tried again under its own result.
-			foreach (var result in _licenses.OfType<SerialNumber>().Select(publicLicenseDetailse => _activationResults.Find(x => x.Serial == publicLicenseDetailse) ?? new ActivationResult { Serial = publicLicenseDetailse }).Where(x => x.License == null))
+			foreach (var result in _licenses.OfType<SerialNumber>().Select(serial => _activationResults.Find(x => x.Serial == serial) ?? new ActivationResult { Serial = serial }).Where(x => x.License == null))
 			{
 				// Returning here skips the RemoveAll below, so _licenses stays longer than
 				// _activationResults; OnWizardFinish uses that count difference to detect an

@@ -180,7 +180,6 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 				return;
 			}
 
-			string value = val;
 			try
 			{
 				// Drop the serial this cell held before, so editing a cell replaces its entry
@@ -190,7 +189,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 				{
 					WizardData.NewLicenses.Remove(sn);
 				}
-				sn = new SerialNumber(value.Trim());
+				sn = new SerialNumber(val.Trim());
 				try
 				{
 					// If the licensing service can't be reached, the serial is still accepted
@@ -226,12 +225,12 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 		// used in Background worker
 		private void DoLoadSerials(BackgroundWorker worker, IEnumerable<string> serials)
 		{
-			foreach (var v in serials)
+			foreach (var serial in serials)
 			{
-				var progress = new SerialLoadProgress {Value = v};
+				var progress = new SerialLoadProgress {Value = serial};
 				try
 				{
-					var sn = new SerialNumber(v.Trim());
+					var sn = new SerialNumber(serial.Trim());
 					try
 					{
 						sn.Validate();
@@ -267,12 +266,12 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 		// used in background worker
 		private void DoLoadFromFiles(BackgroundWorker worker, IEnumerable<string> paths)
 		{
-			foreach (var v in paths)
+			foreach (var path in paths)
 			{
-				var progress = new LoadProgress { Value = v };
+				var progress = new LoadProgress { Value = path };
 				try
 				{
-					var lic = LoadFromFile(v);
+					var lic = LoadFromFile(path);
 
 					try
 					{
@@ -375,10 +374,10 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 		{
 			// SerialLoadProgress derives from LoadProgress, so check for the subclass first to
 			// choose the serials grid; any other LoadProgress goes to the files grid.
-			var serialInfo = e.UserState is SerialLoadProgress;
+			var isSerial = e.UserState is SerialLoadProgress;
 			var info = e.UserState as LoadProgress;
-			var dataGrid = serialInfo ? dataGridViewSerials : dataGridViewFiles;
-			var progress = serialInfo ? pbAddSerials : pbAddFromFile;
+			var dataGrid = isSerial ? dataGridViewSerials : dataGridViewFiles;
+			var progress = isSerial ? pbAddSerials : pbAddFromFile;
 
 			var newRow = dataGrid.RowTemplate.Clone() as DataGridViewRow;
 			if (newRow == null) return;
@@ -402,7 +401,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 
 			// The tag links the row to its serial, so a later edit of the same cell can remove
 			// that serial before adding the new one.
-			if (serialInfo) cell.Tag = ((SerialLoadProgress) info).Serial;
+			if (isSerial) cell.Tag = ((SerialLoadProgress) info).Serial;
 		}
 
 		private void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

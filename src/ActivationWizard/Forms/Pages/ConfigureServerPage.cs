@@ -74,10 +74,10 @@ namespace Neurotec.ActivationWizard.Forms.Pages
 
 		public override void OnWizardBack(WizardPageEventArgs e)
 		{
-			bool temp;
+			bool noErrors;
 			// Entries are saved even when invalid, so they reappear when the user comes forward
 			// again.
-			Wizard.Data.NetworkConfig = GetFromValues(out temp);
+			Wizard.Data.NetworkConfig = GetFromValues(out noErrors);
 			base.OnWizardBack(e);
 		}
 

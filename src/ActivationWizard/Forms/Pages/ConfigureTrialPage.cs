@@ -98,10 +98,10 @@ namespace Neurotec.ActivationWizard.Forms.Pages
                         list.Add(_items.Keys.First(x => x.Text.Contains(key)));
                     }
 
-                    const string key2 = "Surveillance";
-                    if (path.Contains(key2))
+                    const string surveillanceKey = "Surveillance";
+                    if (path.Contains(surveillanceKey))
                     {
-                        list.Add(_items.Keys.First(x => x.Text.Contains(key2)));
+                        list.Add(_items.Keys.First(x => x.Text.Contains(surveillanceKey)));
                     }
 
                     const string nckey = "NCheck";
@@ -165,16 +165,16 @@ namespace Neurotec.ActivationWizard.Forms.Pages
                     var path = Path.GetDirectoryName(strLoc);
                     var ret = _items[key];
 
-                    const string key2 = "Card";
-                    if (path != null && key.Text.Contains(key2) && path.Contains(key2))
+                    const string cardKey = "Card";
+                    if (path != null && key.Text.Contains(cardKey) && path.Contains(cardKey))
                     {
                         // Inside a folder containing "Card", only Card sub-products of a Card
                         // product are shown, plus any already checked.
-                        return ret.Where(x => x.Checked || x.Text.Contains(key2)).ToArray();
+                        return ret.Where(x => x.Checked || x.Text.Contains(cardKey)).ToArray();
                     }
 
-                    const string key3 = "Embedded";
-                    return ret.Where(x => x.Checked || x.Text.Contains(key3)).ToArray();
+                    const string embeddedKey = "Embedded";
+                    return ret.Where(x => x.Checked || x.Text.Contains(embeddedKey)).ToArray();
                 }
             }
             catch (Exception ex)
@@ -342,12 +342,12 @@ namespace Neurotec.ActivationWizard.Forms.Pages
                 }
                 else
                 {
-                    // Despite its name, this is true when no sub-item is checked; only then is the
+                    // This is true when no sub-item is checked; only then is the
                     // parent unchecked. It reads lvSubItems, which holds the parent's sub-items
                     // because checking one selects it and its parent shows them.
-                    var any = !lvSubItems.Items.Cast<ListViewItem>().Where(lvi => lvi.Checked).Any();
+                    var noneChecked = !lvSubItems.Items.Cast<ListViewItem>().Where(lvi => lvi.Checked).Any();
 
-                    if (any)
+                    if (noneChecked)
                         key.Checked = false;
                 }
             }

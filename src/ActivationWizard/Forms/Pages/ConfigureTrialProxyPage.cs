@@ -184,8 +184,8 @@ namespace Neurotec.ActivationWizard.Forms.Pages
             string[] licFiles = Utilities.GetAllFileNames(trialFolder, NLicFileName);
             // A cfg file is written next to every copy of the library that is found, with the
             // extension swapped. For example, NLicensing.dll gives NLicensing.cfg.
-            foreach (string config in licFiles)
-                WriteCfgFile(Path.ChangeExtension(config, ".cfg"), products);
+            foreach (string licFile in licFiles)
+                WriteCfgFile(Path.ChangeExtension(licFile, ".cfg"), products);
 
             //if NLicensing.dll was not found, write the config file to the default application folder
             if (licFiles.Length == 0)

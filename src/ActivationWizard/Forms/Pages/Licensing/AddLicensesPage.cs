@@ -176,7 +176,6 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			}
 			else
 			{
-				var text = formattedValue;
 				try
 				{
 					// The cell's previous serial is removed first, so editing a cell replaces its
@@ -188,7 +187,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 
 					// Typed serials are trimmed and upper-cased before parsing; Validate throws
 					// for an invalid serial, which lands in the red error branch.
-					var newSerial = NLicenseInfoEx.FromData(text.Trim().ToUpper(),
+					var newSerial = NLicenseInfoEx.FromData(formattedValue.Trim().ToUpper(),
 						NLicenseInfoType.Serial, NLicenseInfoSourceType.Online);
 					newSerial.Validate();
 					if (WizardData.ContainsLicense(newSerial))
@@ -387,7 +386,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			// The grid is chosen by the runtime type of the report: only serial loads send
 			// SerialLoadProgress, which also passes the LoadProgress cast below.
 			var isSerial = e.UserState is SerialLoadProgress;
-			var test = e.UserState as LoadProgress;
+			var progress = e.UserState as LoadProgress;
 			var dataGrid = isSerial ? dataGridViewSerials : dataGridViewFiles;
 			var pb = isSerial ? pbAddSerials : pbAddFromFile;
 
@@ -395,22 +394,22 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			if (template == null)
 				return;
 
-			if (test == null)
+			if (progress == null)
 				return;
 
-			var cell = CreateCell(dataGrid, test.Value);
+			var cell = CreateCell(dataGrid, progress.Value);
 			template.Cells.Add(cell);
 			// New results go to the top, so the latest entry is always visible first.
 			dataGrid.Rows.Insert(0, template);
-			cell.ToolTipText = test.ToolTip;
-			cell.Style.ForeColor = test.IsError ? Color.Red : test.IsWarning ? Color.DarkOrange : Color.Green;
+			cell.ToolTipText = progress.ToolTip;
+			cell.Style.ForeColor = progress.IsError ? Color.Red : progress.IsWarning ? Color.DarkOrange : Color.Green;
 			cell.Selected = false;
 			// Guarded so Value never goes past Maximum, which the progress bar does not accept.
 			if (pb.Value != pb.Maximum)
 				pb.Value++;
 
 			if (isSerial)
-				cell.Tag = ((SerialLoadProgress)test).Serial;
+				cell.Tag = ((SerialLoadProgress)progress).Serial;
 		}
 
 		private void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

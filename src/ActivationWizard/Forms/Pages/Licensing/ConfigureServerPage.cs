@@ -151,7 +151,7 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			noErrors = true;
 
 			CancelEventArgs e = new CancelEventArgs() { Cancel=false };
-			int tempIntValue = 0;
+			int port = 0;
 			var res = Wizard.Data.CurrentConfig;
 			if (IsNICSetupAvailable())
 			{
@@ -169,8 +169,8 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 
 				// A non-numeric port, or one outside 0 to 65535, blocks finishing. TryParse leaves 0
 				// for text, and FillValues later shows 0 as 5000.
-				noErrors &= int.TryParse(tbNicPort.Text, out tempIntValue) && tempIntValue >= 0 && tempIntValue <= ushort.MaxValue;
-				res.Port.Value = tempIntValue;
+				noErrors &= int.TryParse(tbNicPort.Text, out port) && port >= 0 && port <= ushort.MaxValue;
+				res.Port.Value = port;
 				PortValidating(tbNicPort, e);
 			}
 
@@ -184,8 +184,8 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 
 			    // The parse result is not checked. Text that does not parse is stored as port 0,
 			    // which FillValues shows as 80 next time.
-			    int.TryParse(tbProxyPort.Text, out tempIntValue);
-                res.ProxyPort.Value = tempIntValue;
+			    int.TryParse(tbProxyPort.Text, out port);
+                res.ProxyPort.Value = port;
                 res.ProxyPassowrd.Value = tbProxyPass.Text;
                 res.ProxyUsername.Value = tbProxyUsername.Text;
 			}
@@ -267,10 +267,10 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			TextBox tb = sender as TextBox;
 			if ((tb == null) || (!tb.Enabled)) return;
 
-			ushort uTempShortValue;
+			ushort port;
 			// A valid port must parse as 0 to 65535. Anything else, including empty text, is
 			// marked.
-			if (!ushort.TryParse(tb.Text, out uTempShortValue))
+			if (!ushort.TryParse(tb.Text, out port))
 			{
 				errorProvider.SetError(tb, Resources.ConfigureVlmService_Invalid_port_specified);
 				return;

@@ -164,9 +164,9 @@ namespace Neurotec.ActivationWizard.Forms.Pages.Licensing
 			// A .cfg is written beside every library file found, e.g. NLicensing.dll gives
 			// NLicensing.cfg.
 			var fileNames = Utilities.GetAllFileNames(path, fileName);
-			foreach (string tmp in fileNames)
+			foreach (string libraryFile in fileNames)
 			{
-				WriteCfgFile(Path.ChangeExtension(tmp, ".cfg"), products);
+				WriteCfgFile(Path.ChangeExtension(libraryFile, ".cfg"), products);
 			}
 			// If no library file is found, one .cfg goes to the application folder and the user is
 			// told where.
