@@ -319,15 +319,15 @@ namespace Neurotec.ActivationWizard.Misc
 			if (path.EndsWith(DllOperations.GetDllExtension(PlatformId.MacOSX_universal)))
 			{
 				DwarfFile dwarfFile = new DwarfFile(path);
-				string[] exportedNames2 = dwarfFile.GetExportedNames();
+				string[] exportedNames = dwarfFile.GetExportedNames();
 				is64Bits = dwarfFile.Is64Bit();
-				return exportedNames2;
+				return exportedNames;
 			}
 			using (PeFile peFile = new PeFile(path))
 			{
-				string[] exportedNames3 = peFile.GetExportedNames();
+				string[] exportedNames = peFile.GetExportedNames();
 				is64Bits = peFile.IsPe32Plus();
-				return exportedNames3;
+				return exportedNames;
 			}
 		}
 		/// <summary>
@@ -393,7 +393,7 @@ namespace Neurotec.ActivationWizard.Misc
 					uint peHeaderOffset = binaryReader.ReadUInt32();
 					// The 24 bytes skip the 4-byte signature and the 20-byte file header to reach
 					// the optional header magic.
-					fileStream.Position = (long)((ulong)(peHeaderOffset + 24u));
+					fileStream.Position = peHeaderOffset + 24u;
 					ushort magic = binaryReader.ReadUInt16();
 					int dataDirectoryOffset;
 					if (magic != 267)
@@ -408,7 +408,7 @@ namespace Neurotec.ActivationWizard.Misc
 					{
 						dataDirectoryOffset = 96;
 					}
-					fileStream.Position = (long)((ulong)(peHeaderOffset + 24u + (uint)dataDirectoryOffset + 112u));
+					fileStream.Position = peHeaderOffset + 24u + (uint)dataDirectoryOffset + 112u;
 					result = (binaryReader.ReadUInt32() != 0u);
 				}
 			}

@@ -1517,10 +1517,10 @@ namespace Neurotec.ActivationWizard.Misc
 				// Each call returns placeholders for every catalogue name as well as the product's
 				// real entries. The merge below therefore also folds empty placeholder component
 				// names into the result.
-				foreach (var product1 in GetComponents(product))
+				foreach (var component in GetComponents(product))
 				{
 					// This is a per-iteration copy captured by the Find lambda.
-					var tempComponent = product1;
+					var tempComponent = component;
 
 					// Merging is done by entry name. The first product that has a name adds a copy
 					// of that instance. Each later product with the same name adds its component
@@ -1529,7 +1529,7 @@ namespace Neurotec.ActivationWizard.Misc
 
 					if (found == null)
 					{
-						components.Add(new Product(product1.Name, product1.Components) { Licenses = new List<NLicenseProductInfoEx>(product1.Licenses) });
+						components.Add(new Product(component.Name, component.Components) { Licenses = new List<NLicenseProductInfoEx>(component.Licenses) });
 					}
 					else
 					{
@@ -1537,9 +1537,9 @@ namespace Neurotec.ActivationWizard.Misc
 						// the same objects stored in the catalogue, so only the copies are written
 						// to here.
 						List<string> newListComponent = new List<string>(found.Components);
-						newListComponent.AddRange(product1.Components);
+						newListComponent.AddRange(component.Components);
 						found.Components = newListComponent.ToArray();
-						found.Licenses.AddRange(product1.Licenses);
+						found.Licenses.AddRange(component.Licenses);
 					}
 				}
 			}
@@ -1572,11 +1572,11 @@ namespace Neurotec.ActivationWizard.Misc
 				// This works the same way as the name filter above. Repeats are detected with
 				// List.Contains, so two licenses count as the same only when
 				// NLicenseProductInfoEx's Equals says so.
-				foreach (var license1 in from license in component.Licenses
+				foreach (var license in from license in component.Licenses
 										 where !newLicenseList.Contains(license)
 										 select license)
 				{
-					newLicenseList.Add(license1);
+					newLicenseList.Add(license);
 				}
 				// This replaces the Licenses list instead of editing it, so the list that was
 				// being enumerated above is never modified during the loop.
