@@ -29,22 +29,22 @@ namespace Neurotec.ActivationWizard
 			// argument, which is parsed as the governor config.
 			bool runUpdaterProcess = Platform.IsWindows && args != null && args.Length > 1 && string.Equals(args[0], "-c");
 			bool runDeactivate = !runUpdaterProcess && Platform.IsWindows && args != null && args.Length >= 1 && string.Equals(args[0], "-d");
-			bool uninstallAndExit = !runUpdaterProcess && !runDeactivate && Platform.IsWindows && args != null && args.Length == 1 && string.Equals(args[0], "-u");
+			bool runUninstall = !runUpdaterProcess && !runDeactivate && Platform.IsWindows && args != null && args.Length == 1 && string.Equals(args[0], "-u");
 
 			try
 			{
-				Process currentProc = SingleInstance.PriorProcess();
-				if (currentProc != null)
+				Process priorProcess = SingleInstance.PriorProcess();
+				if (priorProcess != null)
 				{
-					SingleInstance.SetFocus(currentProc);
+					SingleInstance.SetFocus(priorProcess);
 					// An instance started for an update or deactivation takes over. It waits up to
 					// 4000 ms for the prior process to exit, then kills it. Any other launch just
 					// focuses the prior instance and quits.
 					if (runUpdaterProcess || runDeactivate)
 					{
-						if (!currentProc.WaitForExit(4000))
+						if (!priorProcess.WaitForExit(4000))
 						{
-							currentProc.Kill();
+							priorProcess.Kill();
 						}
 					}
 					else
@@ -60,7 +60,7 @@ namespace Neurotec.ActivationWizard
 			}
 
 			// After uninstalling, execution falls through and still opens the main form.
-			if (uninstallAndExit)
+			if (runUninstall)
 			{
 				try 
 				{

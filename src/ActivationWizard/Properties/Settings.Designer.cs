@@ -8,7 +8,7 @@ namespace Neurotec.ActivationWizard.Properties
 
 		static Settings()
 		{
-			global::Neurotec.ActivationWizard.Properties.Settings.defaultInstance = (global::Neurotec.ActivationWizard.Properties.Settings)global::System.Configuration.SettingsBase.Synchronized((global::System.Configuration.SettingsBase)new global::Neurotec.ActivationWizard.Properties.Settings());
+			global::Neurotec.ActivationWizard.Properties.Settings.defaultInstance = (global::Neurotec.ActivationWizard.Properties.Settings)global::System.Configuration.SettingsBase.Synchronized(new global::Neurotec.ActivationWizard.Properties.Settings());
 
 		}
 
