@@ -1,6 +1,6 @@
 /*
  * Stand-in for the licensing SDK's licence manager library (NLicenseManager), the native library
- * that part 2's wrapper calls. It serves the product catalogue written in
+ * that the NLicenseManager wrapper (src/Licensing) calls. It serves the product catalogue written in
  * NLicenseManagerProducts.txt beside this library, and the dongles described in the file that the
  * NLICENSE_DONGLES environment variable names (no dongle is attached when it is unset). It also
  * holds the object, property and string calls of the managed stand-in in stubs/.
